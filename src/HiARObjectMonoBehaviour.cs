@@ -1,0 +1,10 @@
+/*
+ * Declares an empty MonoBehaviour with no fields or behaviour.
+ */
+using hiar;
+using hiscene;
+using UnityEngine;
+
+public class HiARObjectMonoBehaviour : MonoBehaviour
+{
+}
