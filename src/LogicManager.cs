@@ -296,7 +296,7 @@ public class LogicManager : MonoBehaviour
 
     public void HighLightHomeIcon(int HomeNum)
     {
-        if (HomeNum > 0 && HomeNum < 9)  //单独的高亮显示 
+        if (HomeNum >= 0 && HomeNum < 9)  //单独的高亮显示 
         {
             for (int i = 0; i < ICons.Length; i++)
             {
