@@ -50,7 +50,7 @@ public static class Program
             case "found":
             case "lost":
             case "aim":
-                Aim(words[0], words[1]);
+                TargetCommand(words[0], words[1]);
                 break;
             case "touch":
                 Input.touches = new[] { new Touch { position = new Vector2(Number(words[1]), Number(words[2])) } };
@@ -99,7 +99,7 @@ public static class Program
     }
 
     /// <summary>found, lost or aim on an image target; aim none points the camera back at rest.</summary>
-    static void Aim(string command, string name)
+    static void TargetCommand(string command, string name)
     {
         GameObject target = LogicManager._instance.ImageTargets.FirstOrDefault(t => t.name == name);
         if (command == "aim" && name == "none")
