@@ -314,10 +314,11 @@ namespace UnityEngine
     {
         internal bool Hit(Ray ray, out float distance)
         {
+            Vector3 centre = transform.position, size = transform.lossyScale;
             float near = 0, far = float.MaxValue;
             for (int i = 0; i < 3; i++)
             {
-                float low = transform.position[i] - transform.lossyScale[i] / 2, high = transform.position[i] + transform.lossyScale[i] / 2;
+                float low = centre[i] - size[i] / 2, high = centre[i] + size[i] / 2;
                 if (ray.direction[i] == 0)
                 {
                     far = ray.origin[i] < low || ray.origin[i] > high ? -1 : far;
