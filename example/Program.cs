@@ -83,18 +83,19 @@ public static class Program
         GameObject pressed = GameObject.Find(words[1]);
         object[] arguments = words.Skip(3).Select(word => (object)int.Parse(word)).ToArray();
         Type[] types = arguments.Select(argument => argument.GetType()).ToArray();
-        MonoBehaviour owner = pressed?.GetComponents<MonoBehaviour>().FirstOrDefault(c => c.GetType().GetMethod(words[2], types) != null);
+        (MonoBehaviour owner, MethodInfo method) = (pressed?.GetComponents<MonoBehaviour>() ?? new MonoBehaviour[0])
+            .Select(c => (c, c.GetType().GetMethod(words[2], types))).FirstOrDefault(found => found.Item2 != null);
         if (pressed == null)
         {
             Console.WriteLine("unknown object: " + words[1]);
         }
-        else if (owner == null)
+        else if (method == null)
         {
             Console.WriteLine("unknown method: " + words[2]);
         }
         else
         {
-            owner.GetType().GetMethod(words[2], types).Invoke(owner, arguments);
+            method.Invoke(owner, arguments);
         }
     }
 
