@@ -113,10 +113,10 @@ public class CheckIcon : MonoBehaviour
                             }
                             else
                             {
-                                for (int i = 0; i < MyXuliezhenParent.transform.childCount; i++)
+                                for (int i = MyXuliezhenParent.transform.childCount - 1; i >= 0; i--)
                                 {
                                     // DestroyImmediate removes the child within the same call, so
-                                    // the child count drops while the loop is running.
+                                    // the loop runs from the last child down.
                                     DestroyImmediate(MyXuliezhenParent.transform.GetChild(i).gameObject);
                                 }
                                 newobj = Object.Instantiate(MyXuliezhen, MyXuliezhenParent.transform);
@@ -166,7 +166,7 @@ public class CheckIcon : MonoBehaviour
                             }
                             else
                             {
-                                for (int i = 0; i < MyXuliezhenParent.transform.childCount; i++)
+                                for (int i = MyXuliezhenParent.transform.childCount - 1; i >= 0; i--)
                                 {
                                     DestroyImmediate(MyXuliezhenParent.transform.GetChild(i).gameObject);
                                 }
@@ -189,8 +189,8 @@ public class CheckIcon : MonoBehaviour
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 if (Physics.Raycast(ray, out Myhit))
                 {
-                    // Draws from the centre-ray fields, not from the click ray built above.
-                    Debug.DrawLine(MyRay.origin, MyRay.direction);
+                    // Draws the click ray built above.
+                    Debug.DrawLine(ray.origin, ray.origin + ray.direction);
                     if (Myhit.collider.tag == "Icon")
                     {
                         transform.GetChild(0).GetComponent<SpriteRenderer>().DOColor(new Color(1, 1, 1, 0), 2).OnComplete(() =>
@@ -212,7 +212,7 @@ public class CheckIcon : MonoBehaviour
                             }
                             else
                             {
-                                for (int i = 0; i < MyXuliezhenParent.transform.childCount; i++)
+                                for (int i = MyXuliezhenParent.transform.childCount - 1; i >= 0; i--)
                                 {
                                     DestroyImmediate(MyXuliezhenParent.transform.GetChild(i).gameObject);
                                 }

@@ -23,9 +23,12 @@ public class TartgetDynamicBehaviour : TartgetDynamic
             mObject.AddComponent<ImageTargetBehaviour>();
         }
         Target mTarget_behaviour = mObject.GetComponent<Target>();
-        // Reported size is scaled by 0.01, so a reported width of 500 becomes 5.
-        mTarget_behaviour.PixelWidth = recoResult.Width * 0.01f; //识别物体实际尺寸
-        mTarget_behaviour.PixelHeight =  recoResult.Height * 0.01f;
+        if (mTarget_behaviour != null)
+        {
+            // Reported size is scaled by 0.01, so a reported width of 500 becomes 5.
+            mTarget_behaviour.PixelWidth = recoResult.Width * 0.01f; //识别物体实际尺寸
+            mTarget_behaviour.PixelHeight =  recoResult.Height * 0.01f;
+        }
         // The new target becomes a sibling of this behaviour under the same parent.
         mObject.transform.parent = this.transform.parent;
         mObject.SetActive(true);

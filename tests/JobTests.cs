@@ -137,7 +137,7 @@ public class JobTests
             Assert.Equal(-976, L.TargetTittleParent.transform.localPosition.x);
             Assert.Equal(0, L.XuLieZhenParent.transform.childCount);
             Assert.Equal(Highlighted(home), IconSprites());
-            Assert.True(home == 8 || Scans().SequenceEqual(new bool[8]));
+            Assert.Equal(new bool[8], Scans());
             Run("press LogicManager OnclickScanButton");
             Assert.Equal(home, L.HomeIndex);
         }
@@ -257,6 +257,8 @@ public class JobTests
         Assert.Equal((5f, 3f), (added.GetComponent<ImageTargetBehaviour>().PixelWidth, added.GetComponent<ImageTargetBehaviour>().PixelHeight));
         Assert.Equal("(1, 1, 5.4)", added.transform.GetChild(0).localScale.ToString());
         Assert.NotNull(added.transform.GetChild(0).GetComponent<BoxCollider>());
+        dynamic.OnDynamicReco(new RecoResult { keyType = (KeyType)1, KeyId = "key8", Width = 500, Height = 300 });
+        Assert.Null(dynamic.Bindings["key8"].GetComponent<Target>());
     }
 }
 
