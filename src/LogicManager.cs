@@ -665,10 +665,7 @@ public class LogicManager : MonoBehaviour
         }
         CloseARButton();
         Star.transform.parent.gameObject.SetActive(false);
-        for (int i = 0; i < ImageTargets.Length; i++)
-        {
-            ImageTargets[i].GetComponent<ImageTargetBehaviour>().StatScan = false;
-        }
+        ForbiddenScan();
 
         ICons[7].GetComponent<HighLightIcon>().HighlightmyIcon();
         ICons[1].GetComponent<HighLightIcon>().DimmyIcon();
