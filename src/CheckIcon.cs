@@ -26,7 +26,7 @@ public class CheckIcon : MonoBehaviour
     /// <summary>
     /// Screen-centre point used for the gaze ray, set once in Start.
     /// </summary>
-    Vector2 v;
+    Vector2 ScreenCentre;
     public GameObject UIbg;
 
     GameObject Star;
@@ -51,7 +51,7 @@ public class CheckIcon : MonoBehaviour
         Debug.Log(MyXuliezhenParent);
         // Integer division picks the centre pixel, e.g. a 1081 by 1920 screen gives (540, 960); it
         // is not updated if the screen size later changes.
-        v = new Vector2(Screen.width / 2, Screen.height / 2);
+        ScreenCentre = new Vector2(Screen.width / 2, Screen.height / 2);
         Star = GameObject.Find("Star");
         // Detection stays idle until ShootRay is set true.
         ShootRay = false;
@@ -74,7 +74,7 @@ public class CheckIcon : MonoBehaviour
             // Combined with the re-enable after the raycast, this leaves the Star animator running
             // only on frames where the centre ray hits some collider.
             Star.GetComponent<Animator>().enabled = false;
-            MyRay = Camera.main.ScreenPointToRay(v);
+            MyRay = Camera.main.ScreenPointToRay(ScreenCentre);
             if (Physics.Raycast(MyRay, out Myhit))
             {
 
