@@ -26,7 +26,7 @@ public class LogicManager : MonoBehaviour
 	public Sprite JianTouLeft;      //向左的箭头
 	public Sprite JianTouRight;    //向右的箭头
 
-    private int TempNum;
+    private int CountDownNum;
     private bool IsTimer;
     public bool ShowIcon1 ;
 
@@ -68,7 +68,7 @@ public class LogicManager : MonoBehaviour
         AllHomeCanScan = false;     //初始状态为false
 		
 		Tittle.SetActive(false);
-        TempNum = 5;
+        CountDownNum = 5;
         ForbiddenScan();
 		JianTouButton.GetComponent<Image>().sprite = JianTouRight;
 		IconsParent.transform.localPosition = new Vector3(-37, 8, 0 );
@@ -109,13 +109,13 @@ public class LogicManager : MonoBehaviour
     void Update()
     {
         #region 倒计时
-        if (TempNum > 0 && IsTimer)
+        if (CountDownNum > 0 && IsTimer)
         {
             Timer -= Time.deltaTime;
-            TempNum = (int)Timer;
-            CountDownText.text = TempNum.ToString();
+            CountDownNum = (int)Timer;
+            CountDownText.text = CountDownNum.ToString();
         }
-        else if (TempNum <= 0 && IsTimer)
+        else if (CountDownNum <= 0 && IsTimer)
         {
             OnClickARButton();   //倒计时结束即进入AR模式
             IsTimer = false;
