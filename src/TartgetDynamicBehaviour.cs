@@ -14,9 +14,8 @@ public class TartgetDynamicBehaviour : TartgetDynamic
     /// </summary>
     public override void OnDynamicReco(RecoResult recoResult)
     {
-        GameObject mObject = null;
+        GameObject mObject = new GameObject();
         //keytype = image
-        mObject = new GameObject();
         if (recoResult.keyType == KeyType.TYPE_IMAGE)
         {
             //add target_behaviour
@@ -37,7 +36,6 @@ public class TartgetDynamicBehaviour : TartgetDynamic
         localBoundingBox.transform.parent = mObject.transform;
         // The cube keeps unit size on x and y but is stretched 5.4 times along local z.
         localBoundingBox.transform.localScale = new Vector3(1, 1, 5.4f);
-        localBoundingBox.transform.parent = mObject.transform;   
 
         // Binding uses the key id from the recognition result, tying this object to that
         // recognised key.
