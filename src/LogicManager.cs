@@ -157,7 +157,7 @@ public class LogicManager : MonoBehaviour
 
     public void ConfirmWhichHomeCanScan()
     {
-        for (int i = 0; i < (ImageTargets.Length); i++)
+        for (int i = 0; i < ImageTargets.Length; i++)
         {
             if (HomeIndex == 2)
             {
